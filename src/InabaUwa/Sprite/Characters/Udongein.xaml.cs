@@ -8,6 +8,8 @@ namespace InabaUwa.Sprite.Characters
 {
   public partial class Udongein : UserControl
   {
+    private Udongein _model;
+
     private double drawPosY;
     private double drawPosX;
 
