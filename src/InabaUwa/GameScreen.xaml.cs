@@ -195,6 +195,7 @@ namespace InabaUwa
           {
             zayaku.IsGrazed = true;
             score += tewi.param * 10;
+            Play( SETYPE.Graze );
           }
         }
         else if ( tewi.param == 0 )

@@ -52,7 +52,7 @@ namespace InabaUwa
         IsIsolatedStorageEnabled = true;
         using ( System.IO.IsolatedStorage.IsolatedStorageFile applicationStorage = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication( ) )
         {
-          using ( IsolatedStorageFileStream stream = new IsolatedStorageFileStream( _fileName, FileMode.Open, applicationStorage ) )
+          using ( IsolatedStorageFileStream stream = new IsolatedStorageFileStream( _fileName, FileMode.OpenOrCreate, applicationStorage ) )
           {
             using ( StreamReader reader = new StreamReader( stream ) )
             {

@@ -11,6 +11,7 @@ namespace InabaUwa.Sprite.Effects
         public BulletBorn(Effect model)
         {
             InitializeComponent();
+            model.usercontrol = this;
             // Read after InitializeComponent so XAML sizes apply; the offsets centre the control
             // on model.position, which is read once and never followed.
             drawPosY = -0.5 *Height;

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows;
+using SilverlightHost;
+
+[assembly: Xunit.CollectionBehavior( DisableTestParallelization = true )]
+
+namespace InabaUwa.Tests
+{
+  /// <summary>The host started as a person starts it, fed typed commands; what it prints is returned.</summary>
+  internal class Typed
+  {
+    private readonly Plugin plugin;
+    private readonly StringWriter output = new StringWriter( );
+
+    public Typed( string source = null )
+    {
+      Console.SetOut( output );
+      plugin = new Plugin( source ?? "http://127.0.0.1:" + FreePort( ) + "/InabaUwa.xap" );
+      // Frames run unpaced enough for a test; the game counts frames, not time.
+      Application.Current.Host.Settings.MaxFrameRate = 1000;
+    }
+
+    public static Typed OnNewStore( string source = null )
+    {
+      using ( IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication( ) )
+        if ( store.FileExists( HighScore._fileName ) ) store.DeleteFile( HighScore._fileName );
+      return new Typed( source );
+    }
+
+    public string Run( params string[] lines )
+    {
+      output.GetStringBuilder( ).Clear( );
+      foreach ( string line in lines ) plugin.Do( line );
+      return output.ToString( );
+    }
+
+    public static int FreePort( )
+    {
+      TcpListener listener = new TcpListener( IPAddress.Loopback, 0 );
+      listener.Start( );
+      int port = ( ( IPEndPoint )listener.LocalEndpoint ).Port;
+      listener.Stop( );
+      return port;
+    }
+  }
+}
