@@ -109,6 +109,7 @@ namespace InabaUwa.Tests
       host.Run( "click HighScoreButton", "click HighScoreButton", "frames 1" );
       Assert.Contains( "throw new Error(\"Unhandled Error in Silverlight 2 Application ", error.ToString( ) );
       Assert.Contains( "StartButton", host.Run( "show" ) );
+      host.Until( "MessageBox" );
     }
   }
 }

@@ -38,6 +38,14 @@ namespace InabaUwa.Tests
       return output.ToString( );
     }
 
+    /// <summary>Runs frames until the host prints text, in a frame or in what `show` prints after it.</summary>
+    public string Until( string text )
+    {
+      string shown = "";
+      for ( int i = 0; i < 500 && !shown.Contains( text ); i++ ) shown = Run( "frames 5", "show" );
+      return shown;
+    }
+
     public static int FreePort( )
     {
       TcpListener listener = new TcpListener( IPAddress.Loopback, 0 );
