@@ -20,7 +20,7 @@ namespace InabaUwa.Tests
     {
       Console.SetOut( output );
       plugin = new Plugin( source ?? "http://127.0.0.1:" + FreePort( ) + "/InabaUwa.xap" );
-      // Frames run unpaced enough for a test; the game counts frames, not time.
+      // The game counts frames, not time: a test paces them at 1000 a second.
       Application.Current.Host.Settings.MaxFrameRate = 1000;
     }
 
