@@ -125,7 +125,7 @@ namespace System.Windows.Media.Animation
 
 namespace System.Windows.Input
 {
-  public enum Key { None, Space, Left, Up, Right, Down, Enter, Escape }
+  public enum Key { None }
 
   public class KeyEventArgs : RoutedEventArgs
   {

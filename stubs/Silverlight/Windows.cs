@@ -68,9 +68,7 @@ namespace System.Windows
 
     public object FindName( string name )
     {
-      for ( FrameworkElement e = this; e != null; e = e.Parent as FrameworkElement )
-        if ( e.NameScope != null && e.NameScope.TryGetValue( name, out object found ) ) return found;
-      return null;
+      return NameScope != null && NameScope.TryGetValue( name, out object found ) ? found : null;
     }
 
     /// <summary>Makes this element the parent of child, raising Loaded below it when this one is in the shown tree.</summary>
