@@ -357,10 +357,15 @@ namespace InabaUwa
         case SETYPE.Fire: stream = SoundFire; break;
         case SETYPE.Pityun: stream = SoundPityun; break;
       }
-      // A new element per sound lets sounds overlap; it leaves the tree once playback ends.
+      // A new element per sound, each on its own copy of the stream from its start, lets sounds
+      // repeat and overlap; it leaves the tree once playback ends or fails.
       MediaElement me = new MediaElement( );
       me.Volume = 0.3;
-      me.SetSource( stream );
+      MemoryStream copy = new MemoryStream( );
+      stream.Position = 0;
+      stream.CopyTo( copy );
+      copy.Position = 0;
+      me.SetSource( copy );
       me.MediaEnded += new RoutedEventHandler( me_MediaEnded );
       LayoutRoot.Children.Add( me );
       me.MediaFailed += new EventHandler<ExceptionRoutedEventArgs>( me_MediaFailed );
@@ -368,7 +373,7 @@ namespace InabaUwa
     }
     void me_MediaFailed( object sender, ExceptionRoutedEventArgs e )
     {
-
+      LayoutRoot.Children.Remove( sender as MediaElement );
     }
     private void me_MediaEnded( object sender, RoutedEventArgs e )
     {

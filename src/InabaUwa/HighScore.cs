@@ -67,7 +67,7 @@ namespace InabaUwa
       catch
       {
         IsIsolatedStorageEnabled = false;
-        _highestScore = DefaultValue;
+        _highestScore = dummy;
       }
       return _highestScore;
     }

@@ -77,18 +77,25 @@ namespace System.Windows.Controls
     public event RoutedEventHandler MediaEnded;
     public event EventHandler<ExceptionRoutedEventArgs> MediaFailed;
 
+    private Stream source;
+
     public void SetSource( Stream stream )
     {
       if ( stream == null ) throw new ArgumentNullException( nameof( stream ) );
+      source = stream;
     }
 
+    /// <summary>No audio device: playing reads the source from where it stands; a source with nothing left fails.</summary>
     public void Play( )
     {
+      bool read = false;
+      while ( source.Read( new byte[ 4096 ], 0, 4096 ) > 0 ) read = true;
       EventHandler ended = null;
       ended = delegate ( object sender, EventArgs e )
       {
         CompositionTarget.Rendering -= ended;
-        MediaEnded?.Invoke( this, new RoutedEventArgs( ) );
+        if ( read ) MediaEnded?.Invoke( this, new RoutedEventArgs( ) );
+        else MediaFailed?.Invoke( this, new ExceptionRoutedEventArgs( ) );
       };
       CompositionTarget.Rendering += ended;
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows.Controls;
 using Xunit;
@@ -37,6 +38,21 @@ namespace InabaUwa.Tests
       int score = int.Parse( shown.Split( "ScoreText: " )[ 1 ].Split( '\n' )[ 0 ].Replace( ",", "" ) );
       // 100 for the first bullet past x < -20, and the graze of the second one at param 16 or 18.
       Assert.Contains( score, new[] { 260, 280 } );
+    }
+
+    [Fact]
+    public void EachShotsSoundPlaysInFullAndLeavesTheTree( )
+    {
+      Typed host = Typed.OnNewStore( );
+      host.Run( "click StartButton", "frames 63" );
+      Assert.Empty( GameScreen.Instance.LayoutRoot.Children.OfType<MediaElement>( ) );
+      // The second shot comes at a random frame: its sound plays from the start as the first did.
+      for ( int i = 0; i < 100 && !GameScreen.Instance.LayoutRoot.Children.OfType<MediaElement>( ).Any( ); i++ ) host.Run( "frames 1" );
+      bool ended = false;
+      GameScreen.Instance.LayoutRoot.Children.OfType<MediaElement>( ).Single( ).MediaEnded += delegate { ended = true; };
+      host.Run( "frames 1" );
+      Assert.True( ended );
+      Assert.Empty( GameScreen.Instance.LayoutRoot.Children.OfType<MediaElement>( ) );
     }
 
     [Fact]
@@ -97,6 +113,26 @@ namespace InabaUwa.Tests
       Assert.Contains( "BtnSubmit: Submit\n", shown );
       Assert.Contains( "TextBlockHighScore: 2,500\n", host.Run( "click BtnToTitle", "show" ) );
       Assert.Contains( "TextBlockHighScore: 2,500\n", new Typed( ).Run( "show" ) );
+    }
+
+    [Fact]
+    public void NewBestIsKeptInMemoryWhenStorageFails( )
+    {
+      using ( IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication( ) )
+      {
+        if ( store.FileExists( HighScore._fileName ) ) store.DeleteFile( HighScore._fileName );
+        // A folder where the file should be makes every open of it fail.
+        store.CreateDirectory( HighScore._fileName );
+        try
+        {
+          Typed host = new Typed( );
+          host.Run( "click StartButton" );
+          GameScreen.Instance.score = 2500;
+          host.Run( "frames 280", "click BtnToTitle" );
+          Assert.Contains( "TextBlockHighScore: 2,500\n", new Typed( ).Run( "show" ) );
+        }
+        finally { store.DeleteDirectory( HighScore._fileName ); }
+      }
     }
 
     [Fact]

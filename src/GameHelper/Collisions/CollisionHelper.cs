@@ -12,11 +12,11 @@ namespace GameHelper.Collisions
     public static bool IsHit( Collision a, Collision b )
     {
       bool value = false;
-      // A missing shape or one switched off by IsToCheck never counts as a hit.
+      // A missing shape or one switched off by IsToCheck never counts as a hit; the shapes chained
+      // after a switched-off one are still tried.
       if ( a == null || b == null ) return false;
-      if ( !a.IsToCheck || !b.IsToCheck ) return false;
-
-      if ( a is CollisionCircle && b is CollisionCircle )
+      if ( !a.IsToCheck || !b.IsToCheck ) value = false;
+      else if ( a is CollisionCircle && b is CollisionCircle )
       {
         value = IsHitCircles( ( CollisionCircle )a, ( CollisionCircle )b );
       }
