@@ -131,7 +131,7 @@ namespace InabaUwa
       substatus = 0;
       status = Status.Start;
     }
-    private void ToBeGamimg( )
+    private void ToBeGaming( )
     {
       substatus = 0;
       status = Status.Gaming;
@@ -261,7 +261,7 @@ namespace InabaUwa
         }
         substatus++;
         // After 60 Start frames play begins.
-        if ( substatus == 60 ) ToBeGamimg( );
+        if ( substatus == 60 ) ToBeGaming( );
       }
       ScoreText.Text = System.String.Format( "{0}", score.ToString( "N0", System.Globalization.CultureInfo.InvariantCulture ) );
     }
