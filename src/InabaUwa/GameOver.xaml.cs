@@ -14,7 +14,7 @@ namespace InabaUwa
     /// <summary>
     /// Score shown with invariant thousands separators, e.g. 12345 shows as 12,345.
     /// </summary>
-    public int Score { set { score = value; ScoreText.Text = ScoreText.Text = System.String.Format( "{0}", value.ToString( "N0", System.Globalization.CultureInfo.InvariantCulture ) ); } }
+    public int Score { set { score = value; ScoreText.Text = System.String.Format( "{0}", value.ToString( "N0", System.Globalization.CultureInfo.InvariantCulture ) ); } }
     public bool IsAllClear;
     public bool IsNewHighScore;
     public DieReason dieReason;
