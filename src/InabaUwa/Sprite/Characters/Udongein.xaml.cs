@@ -16,16 +16,16 @@ namespace InabaUwa.Sprite.Characters
     /// <summary>
     /// Binds to the model: stores itself as its view and follows every Moved event.
     /// </summary>
-    public Udongein( InabaUwa.Model.Characters.Udongein tewi )
+    public Udongein( InabaUwa.Model.Characters.Udongein udongein )
     {
       InitializeComponent( );
-      tewi.usercontrol = this;
-      tewi.Moved += new System.EventHandler( _model_moved );
+      udongein.usercontrol = this;
+      udongein.Moved += new System.EventHandler( _model_moved );
       // Half-size offsets centre the 64 by 64 sprite on the model position.
       drawPosY = -0.5 * Height;
       drawPosX = -0.5 * Width;
 
-      SetProperty( tewi );
+      SetProperty( udongein );
     }
 
     private void _model_moved( object sender, EventArgs args )
@@ -36,10 +36,10 @@ namespace InabaUwa.Sprite.Characters
     /// <summary>
     /// Model position is the centre; Canvas Left/Top take the corner.
     /// </summary>
-    private void SetProperty( InabaUwa.Model.Characters.Udongein tewi )
+    private void SetProperty( InabaUwa.Model.Characters.Udongein udongein )
     {
-      SetValue( Canvas.LeftProperty, tewi.position.X + drawPosX );
-      SetValue( Canvas.TopProperty, tewi.position.Y + drawPosY );
+      SetValue( Canvas.LeftProperty, udongein.position.X + drawPosX );
+      SetValue( Canvas.TopProperty, udongein.position.Y + drawPosY );
     }
   }
 }

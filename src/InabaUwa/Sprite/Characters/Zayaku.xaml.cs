@@ -10,14 +10,14 @@ namespace InabaUwa.Sprite.Characters
         /// Registers itself as the model's control and follows Moved; offsets use the XAML size so
         /// the sprite is centred on the model position.
         /// </summary>
-        public Zayaku(Model.Characters.Zayaku tewi)
+        public Zayaku(Model.Characters.Zayaku zayaku)
         {
             InitializeComponent();
-            tewi.usercontrol = this;
-            tewi.Moved += new System.EventHandler( _model_moved );
+            zayaku.usercontrol = this;
+            zayaku.Moved += new System.EventHandler( _model_moved );
             this.drawPosY = -0.5 * Height;
             this.drawPosX = -0.5 * Width;
-            SetProperty( tewi );
+            SetProperty( zayaku );
         }
 
         void _model_moved( object sender, System.EventArgs args )
@@ -29,10 +29,10 @@ namespace InabaUwa.Sprite.Characters
         private double drawPosY;
         private double drawPosX;
 
-        private void SetProperty( Model.Characters.Zayaku tewi )
+        private void SetProperty( Model.Characters.Zayaku zayaku )
         {
-            this.SetValue( Canvas.LeftProperty, tewi.position.X + drawPosX );
-            this.SetValue( Canvas.TopProperty, tewi.position.Y + drawPosY );
+            this.SetValue( Canvas.LeftProperty, zayaku.position.X + drawPosX );
+            this.SetValue( Canvas.TopProperty, zayaku.position.Y + drawPosY );
         }
     }
 }
