@@ -127,7 +127,7 @@ namespace InabaUwa.Model.Characters
         private int[] data = new int[] { 20, 10, 10, 5, 5,
                                          -1 };
     }
-#endregion  //fiteData
+#endregion  //FireData
 
     public class Udongein : BaseObject
     {
@@ -181,8 +181,7 @@ namespace InabaUwa.Model.Characters
         private static double Speed05()
         {
             // Returns a value in [3, 6.2).
-            System.Random temp =new Random();
-            return temp.NextDouble()*3.2d + 3d;
+            return new Random().NextDouble()*3.2d + 3d;
         }
 
         private firedata data;
@@ -197,13 +196,13 @@ namespace InabaUwa.Model.Characters
             // the update after that.
             if ( data != null )
             {
-                bool temp = data.Update();
+                bool fired = data.Update();
                 if ( data.End )
                 {
                     data = null;
                 }
                 else
-                    if ( temp )
+                    if ( fired )
                     {
                         // Speed is fixed per pattern, chosen together with it.
                         GameScreen.Instance.Fire( this.position, speedDelegate() );
