@@ -82,10 +82,10 @@ namespace GameHelper
             {
                 XDocument xdoc = XDocument.Parse( e.Result );
 
-                IEnumerable<Result> eResult = from ranking_response in xdoc.Descendants( "result" )
+                IEnumerable<Result> eResult = from result_element in xdoc.Descendants( "result" )
                                               select new Result()
                                               {
-                                                  resultcode = ranking_response.Value
+                                                  resultcode = result_element.Value
                                               };
 
                 // Succeeds only with exactly one result element reading OK; with none, result[0]
@@ -96,20 +96,19 @@ namespace GameHelper
                 {
                     // temprank is captured, so ranks come out 1..n only because ToList enumerates
                     // the query once.
-                    var list = from bbs_response in xdoc.Descendants( "ranking" )
+                    var list = from ranking_element in xdoc.Descendants( "ranking" )
                                select new RankingData
                                {
                                    // uint.Parse rejects a missing, negative or non-numeric score,
                                    // failing the whole reply; 1234567 is shown as 1,234,567.
                                    Rank = temprank++,
-                                   date = ( string ) bbs_response.Attribute( "date" ),
-                                   Name = ( string ) bbs_response.Attribute( "name" ),
-                                   Score = string.Format( "{0}", uint.Parse( ( string ) bbs_response.Attribute( "score" ) ).ToString( "N0", System.Globalization.CultureInfo.InvariantCulture ) ),
-                                   host = ( string ) bbs_response.Attribute( "host" )
+                                   date = ( string ) ranking_element.Attribute( "date" ),
+                                   Name = ( string ) ranking_element.Attribute( "name" ),
+                                   Score = string.Format( "{0}", uint.Parse( ( string ) ranking_element.Attribute( "score" ) ).ToString( "N0", System.Globalization.CultureInfo.InvariantCulture ) ),
+                                   host = ( string ) ranking_element.Attribute( "host" )
                                };
 
-                    var data = list.ToList();
-                    this.OnReceive( data );
+                    this.OnReceive( list.ToList() );
 
                 }
                 else if ( result[ 0 ].resultcode != "OK" )
