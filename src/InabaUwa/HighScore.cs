@@ -11,7 +11,7 @@ namespace InabaUwa
   {
       private const string DefaultValue = "2,000";
 
-      private static string dummy = DefaultValue;
+      private static string memoryHighScore = DefaultValue;
       public static readonly string _fileName = "yukkuri02_highscore.txt";
       public static string _highestScore;
 
@@ -39,7 +39,7 @@ namespace InabaUwa
       }
       else
       {
-        dummy = _highestScore;
+        memoryHighScore = _highestScore;
       }
     }
 
@@ -67,7 +67,7 @@ namespace InabaUwa
       catch
       {
         IsIsolatedStorageEnabled = false;
-        _highestScore = dummy;
+        _highestScore = memoryHighScore;
       }
       return _highestScore;
     }
